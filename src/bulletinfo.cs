@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class bulletinfo : MonoBehaviour
+{
+    public int AD;
+    void Start()
+    {
+        AD = 10;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
