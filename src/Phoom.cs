@@ -81,7 +81,7 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
                 restartTimer();
             }
 
-            if(Game == true)
+            if(Game == false)
             {
                 if(readytoStart == true)
                 {

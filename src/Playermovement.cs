@@ -55,7 +55,7 @@ public class Playermovement : MonoBehaviour
     void Update()
     {
         
-        if(PV.IsMine && ded == false)
+        if(PV.IsMine)
         {
             if(ded == false && PV.IsMine)
             {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class bulletinfo : MonoBehaviour
 {
     public int AD;
-    void Start()
+    void Awake()
     {
         AD = 10;
     }

@@ -53,7 +53,7 @@ public class camerafollow : MonoBehaviour
     IEnumerator deathercimt(){
         yield return new WaitForSeconds(5);
         ded = false;
-        GetComponent<AvatarSetup>().HP = 200;
+        GetComponent<AvatarCom>().currentHealth = 200;
         GetComponent<AvatarCom>().ded = false;
     }
 }

@@ -2,6 +2,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Photon.Pun;
+using Photon.Realtime;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +27,8 @@ public abstract class Play
         foreach (var line in lines) Host.Run(line);
     }
 
+    protected int Count(string line) => Regex.Matches(Log, Regex.Escape(line)).Count;
+
     protected static GameObject Find(string name) => Engine.Objects.First(g => g.name == name);
 
     protected static T Find<T>(string name) => Find(name).GetComponent<T>();
@@ -34,5 +39,15 @@ public abstract class Play
         Boot();
         Run("", "click role" + role, "click start", "x4");
         return Find<AvatarCom>("PlayerAvatar(Clone)");
+    }
+
+    /// <summary>Another player's avatar as this client sees it: its views are not mine.</summary>
+    protected static AvatarCom Other(float x, float z, float yaw = 0)
+    {
+        var go = PhotonNetwork.Instantiate("PhotonPrefabs/PlayerAvatar", new Vector3(x, 0, z), Quaternion.Euler(0, yaw, 0), 0);
+        var bob = new Player { NickName = "Bob" };
+        go.GetComponent<PhotonView>().TransferOwnership(bob);
+        go.GetComponentInChildren<canIgetsomebulletstonight>().GetComponent<PhotonView>().TransferOwnership(bob);
+        return go.GetComponent<AvatarCom>();
     }
 }
