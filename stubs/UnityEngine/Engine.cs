@@ -126,7 +126,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name, as Unity sends a message; what it throws is printed.</summary>
-        public static object Call(Component target, string name, params object[] args) => Invoke(Find(target.GetType(), name), target, args);
+        internal static object Call(Component target, string name, params object[] args) => Invoke(Find(target.GetType(), name), target, args);
 
         internal static object Invoke(MethodInfo m, object target, object[] args)
         {

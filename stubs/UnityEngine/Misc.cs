@@ -15,7 +15,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Space, Escape, Return, LeftShift, LeftControl, Mouse0, Mouse1, Mouse2
+        Space, Escape, LeftShift, LeftControl, Mouse0, Mouse1, Mouse2
     }
 
     public static class Input
@@ -72,7 +72,7 @@ namespace UnityEngine
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : source.Next(minInclusive, maxExclusive);
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

@@ -84,11 +84,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             var c = GetComponent<T>();
-            foreach (var child in transform.children)
-            {
-                if (c != null) break;
-                c = child.gameObject.GetComponentInChildren<T>();
-            }
+            for (int i = 0; c == null && i < transform.children.Count; i++) c = transform.children[i].gameObject.GetComponentInChildren<T>();
             return c;
         }
 
