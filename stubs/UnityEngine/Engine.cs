@@ -165,17 +165,17 @@ namespace UnityEngine
         internal static void SetActive(GameObject go, bool value)
         {
             if (go.activeSelf == value) return;
-            var was = Tree(go).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy).ToList();
+            var behaviours = Tree(go).SelectMany(g => g.components).OfType<MonoBehaviour>().Select(b => (b, was: b.gameObject.activeInHierarchy)).ToArray();
             go.activeSelf = value;
-            foreach (var b in Tree(go).SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray())
+            foreach (var (b, was) in behaviours)
             {
                 bool now = b.gameObject.activeInHierarchy;
-                if (was.Contains(b) && !now)
+                if (was && !now)
                 {
                     if (b.awake && b.enabled) Call(b, "OnDisable");
                     StopCoroutines(b, null);
                 }
-                else if (!was.Contains(b) && now)
+                else if (!was && now)
                 {
                     if (!b.awake) Wake(b);
                     else if (b.enabled) Call(b, "OnEnable");
