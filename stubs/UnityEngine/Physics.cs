@@ -71,11 +71,12 @@ namespace UnityEngine
                 }
                 rb.transform.position = p;
             }
-            var cols = live.SelectMany(g => g.components).OfType<Collider>().Where(c => !c.destroyed).ToList();
+            var cols = live.SelectMany(g => g.components).OfType<Collider>().Where(c => !c.destroyed)
+                .Select(c => (c, body: c.attachedRigidbody)).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
-                    if (Pairs(cols[i], cols[j])) now.Add((cols[i], cols[j]));
+                    if (Pairs(cols[i], cols[j])) now.Add((cols[i].c, cols[j].c));
             var before = touching;
             touching = now;
             foreach (var (a, b) in before.Where(p => !now.Contains(p)))
@@ -91,10 +92,11 @@ namespace UnityEngine
             }
         }
 
-        static bool Pairs(Collider a, Collider b)
+        static bool Pairs((Collider c, Rigidbody body) one, (Collider c, Rigidbody body) two)
         {
+            var (a, ra) = one;
+            var (b, rb) = two;
             if (!a.isTrigger && !b.isTrigger) return false;
-            Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
             if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) return false;
             if (ra != null && ra == rb) return false;
             Vector3 d = a.transform.position - b.transform.position, ha = a.Half, hb = b.Half;
