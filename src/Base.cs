@@ -22,6 +22,7 @@ public class Base : MonoBehaviour
     }
 
     public void TakeDamage(int AD) {
+        if (!PV.IsMine) return;
         basehealth -= AD;
         PV.RPC("telleveryone", RpcTarget.Others, AD);
     }

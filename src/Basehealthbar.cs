@@ -16,7 +16,7 @@ public class Basehealthbar : MonoBehaviour
     void Update()
     {
         if(Besa.basehealth < 1500 && timescalled == 0 || Besa.basehealth < 1000 && timescalled == 1 || Besa.basehealth < 500 && timescalled == 2 || Besa.basehealth < 0 && timescalled == 3) {
-            pv.RPC("DecreaseHealthbar", RpcTarget.All);
+            DecreaseHealthbar();
             timescalled++;
         }       
     }

@@ -66,7 +66,7 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
         PV = GetComponent<PhotonView>();
          readytoCount = false;
          readytoStart = false;
-         minPlayers = timetoStart;
+         minPlayers = startingTime;
          maxPlayers = 6;
          timetoStart = startingTime;
     }
@@ -232,6 +232,7 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
     {
         base.OnPlayerLeftRoom(otherPlayer);
         Debug.Log(otherPlayer.NickName + "ragequit.");
+        waitingPlayers--;
         playingPlayers--;
     }
 

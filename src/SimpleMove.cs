@@ -26,8 +26,11 @@ public class SImplemove : MonoBehaviour
         }
         moveDirection.y -= gravity * Time.deltaTime;
 
-        if(Input.GetKey(KeyCode.LeftShift)){
+        if(Input.GetKeyDown(KeyCode.LeftShift)){
             movespeed *= 1.1f;
+        }
+        if(Input.GetKeyUp(KeyCode.LeftShift)){
+            movespeed /= 1.1f;
         }
         CC.Move(moveDirection * Time.deltaTime);
 

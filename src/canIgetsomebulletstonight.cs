@@ -16,7 +16,7 @@ public class canIgetsomebulletstonight : MonoBehaviour
         GetComponentInParent<AvatarCom>().Gametext.text = "Engineer?";
     }
     void OnTriggerStay(Collider other) {
-        if(Input.GetKeyDown(KeyCode.U)) {
+        if(Input.GetKeyDown(KeyCode.U) && other.GetComponentInParent<AvatarCom>() != null) {
             Debug.Log("Just so I know I'm actualy pressing something");
             other.GetComponentInParent<AvatarCom>().stockAmmo(105);
         }

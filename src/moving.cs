@@ -19,6 +19,9 @@ public class moving : MonoBehaviour
         if(Input.GetKey("s")) {
             rb.AddForce(-Camdirect.transform.forward * muti * Time.deltaTime);
         }
+    }
+
+    void Update () {
         if(Input.GetKeyDown("space")){
             rb.AddForce(0f,100,0f);
         }

@@ -37,9 +37,9 @@ public class powerunemain : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey(KeyCode.N))
+        if (Input.GetKeyDown(KeyCode.N))
         {
-            // Holding N forces the threshold, which triggers the bonus on this client.
+            // Pressing N forces the threshold, which triggers the bonus on this client.
             numhit = 5;
         }
         if (numhit >= 5)
@@ -66,7 +66,7 @@ public class powerunemain : MonoBehaviour
                     }
                 }
             }
-            PV.RPC("lightitup", RpcTarget.All);
+            lightitup();
             // Resetting to zero makes the bonus fire once per five hits instead of every frame.
             numhit = 0;
         }
@@ -74,7 +74,7 @@ public class powerunemain : MonoBehaviour
     }
     public void UpdateScore()
     {
-        PV.RPC("Updas", RpcTarget.All);
+        if (PV.IsMine) PV.RPC("Updas", RpcTarget.All);
     }
     [PunRPC]
     public void Updas()

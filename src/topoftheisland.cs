@@ -1,5 +1,5 @@
 /*
- * Shows a large-bullet prompt to colliders not tagged bullets when they enter, adds 50 ammo
+ * Shows a large-bullet prompt to avatars not tagged bullets when they enter, adds 50 ammo
  * through stockAmmo on each U press while they are inside, and clears the prompt when they leave.
  */
 using UnityEngine;
@@ -19,7 +19,7 @@ public class topoftheisland : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        if(other.tag != "bullets")
+        if(other.tag != "bullets" && other.GetComponent<AvatarCom>() != null)
         {
             other.GetComponent<AvatarCom>().runicTimer.fontSize = 25;
             other.GetComponent<AvatarCom>().runicTimer.color = Color.black;
@@ -30,7 +30,7 @@ public class topoftheisland : MonoBehaviour
     void OnTriggerStay(Collider other)
     {
         // Unlike the enter and exit handlers, this one checks no tag.
-        if (Input.GetKeyDown(KeyCode.U))
+        if (Input.GetKeyDown(KeyCode.U) && other.GetComponent<AvatarCom>() != null)
         {
             other.GetComponent<AvatarCom>().stockAmmo(50);
         }
@@ -38,7 +38,7 @@ public class topoftheisland : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
-        if (other.tag != "bullets")
+        if (other.tag != "bullets" && other.GetComponent<AvatarCom>() != null)
         {
             other.GetComponent<AvatarCom>().runicTimer.text = "";
         }

@@ -12,6 +12,12 @@ public class ArenaTests : Play
         var home = Find<Base>("Base");
         Run("wait 1", "Space", "wait 1");
         Assert.Equal(1990, home.basehealth);
+        // A client that isn't master leaves the hit to the master, who tells the others.
+        var ann = new Photon.Realtime.Player { NickName = "Ann" };
+        PhotonNetwork.CurrentRoom.Players.Add(ann);
+        Run("Space", "wait 1");
+        Assert.Equal(1990, home.basehealth);
+        PhotonNetwork.CurrentRoom.Players.Remove(ann);
         home.basehealth = 10;
         Run("Space", "wait 1");
         Assert.Equal(0, home.basehealth);
@@ -44,7 +50,8 @@ public class ArenaTests : Play
         Run("x3");
         var ally = second.myAvatar.GetComponent<AvatarCom>();
         Assert.Equal(2, ally.Team);
-        Run("N");
+        Run("N x3");
+        Assert.Equal(1, Count("Nice"));
         Assert.True(ally.doubledamage);
         Assert.False(me.doubledamage);
         Assert.Equal(Color.red, Find<MeshRenderer>("Runea").material.color);
@@ -67,6 +74,16 @@ public class ArenaTests : Play
             yaw = aim;
         }
         Assert.Contains("Nice", Log);
+    }
+
+    [Fact]
+    public void RuneHitsReachTheCountFromTheMasterOnly()
+    {
+        Arena(2);
+        PhotonNetwork.CurrentRoom.Players.Add(new Photon.Realtime.Player { NickName = "Ann" });
+        for (int i = 0; i < 5; i++) Find<powerunemain>("PowerRunes").UpdateScore();
+        Run("");
+        Assert.DoesNotContain("Nice", Log);
     }
 
     [Fact]

@@ -63,8 +63,10 @@ public class PracticeTests : Play
         var walker = Find<SImplemove>("Walker");
         Run("W x50");
         Assert.Equal(-4, walker.transform.position.z, 1);
-        Run("LeftShift");
+        Run("LeftShift x50");
         Assert.Equal(6.6f, walker.movespeed, 3);
+        Run("");
+        Assert.Equal(6f, walker.movespeed, 3);
         Run("Space", "x3");
         Assert.True(walker.transform.position.y > 0);
     }

@@ -37,6 +37,7 @@ namespace UnityEngine
         public static bool GetKey(string name) => GetKey(Code(name));
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !before.Contains(key);
         public static bool GetKeyDown(string name) => GetKeyDown(Code(name));
+        public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && before.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetButton(string buttonName) => buttonName == "Jump" && GetKey(KeyCode.Space);
 
