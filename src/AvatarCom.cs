@@ -8,12 +8,12 @@ public class AvatarCom : MonoBehaviour {
     private PhotonView PV;
     private AvatarSetup avatarsetup;
     public Transform bulletorg;
-    private GameObject prefab;
-    private GameObject prefab1;
+    private GameObject prefab17mm;
+    private GameObject prefab42mm;
     public float bulletspeed;  
     public float attackspeed;
-    private float attackrate = 1f;
-    private float thirtyseconds = 10;
+    private float nextShotTime = 1f;
+    private float runicTimerEnd = 10;
     public bool doubledamage;
     public Text HPB;
     public Slider healthbar;
@@ -34,8 +34,8 @@ public class AvatarCom : MonoBehaviour {
     void Start(){ 
         PV = GetComponent<PhotonView>();
         avatarsetup = GetComponent<AvatarSetup>();
-        prefab = Resources.Load("17mm") as GameObject;
-        prefab1 = Resources.Load("42mm") as GameObject;
+        prefab17mm = Resources.Load("17mm") as GameObject;
+        prefab42mm = Resources.Load("42mm") as GameObject;
         ded = false;
         
         Team = gamesetup.GS.getteam();
@@ -63,15 +63,15 @@ public class AvatarCom : MonoBehaviour {
         AmmoText.text = "" + SetupAmmo;
         HPB.text = currentHealth.ToString("f0");
         if(currentHealth >= 0) {
-            if(Input.GetKey(KeyCode.Space) && Time.time >= attackrate){
-                attackrate = Time.time + 1f/attackspeed;
+            if(Input.GetKey(KeyCode.Space) && Time.time >= nextShotTime){
+                nextShotTime = Time.time + 1f/attackspeed;
                 if(Playerinfo.PI.role == 2 && PV.IsMine && SetupAmmo > 0){
                     PV.RPC("Shoot", RpcTarget.All);
                     SetupAmmo--;
                 }
             }
-            if(Input.GetMouseButton(0) && Time.time >= attackrate){
-                attackrate = Time.time + 1f/attackspeed;
+            if(Input.GetMouseButton(0) && Time.time >= nextShotTime){
+                nextShotTime = Time.time + 1f/attackspeed;
                 if(Playerinfo.PI.role == 3 && SetupAmmo > 0){
                     PV.RPC("ShootLarge", RpcTarget.All);
                     SetupAmmo--;
@@ -94,26 +94,26 @@ public class AvatarCom : MonoBehaviour {
             Cursor.lockState = CursorLockMode.None;
         }
         if(timing){
-            var timee = thirtyseconds - Time.time;
-            Debug.Log(timee);
-            if(timee <= 0){
+            var timeLeft = runicTimerEnd - Time.time;
+            Debug.Log(timeLeft);
+            if(timeLeft <= 0){
                 timing = false;
-                timee = 0;
+                timeLeft = 0;
                 runicTimer.text = "0:00";
                 StartCoroutine("Blinkdeath");
             }
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
-            var seconds = timee % 60;
-            string me2 = seconds.ToString("f1");
-            runicTimer.text = "\n" + me2;
+            var seconds = timeLeft % 60;
+            string secondsText = seconds.ToString("f1");
+            runicTimer.text = "\n" + secondsText;
 
         }
-        else if(near && GetComponent<PhotonView>().GetComponent<AvatarSetup>().returnchra() == 4){
+        else if(near && GetComponent<PhotonView>().GetComponent<AvatarSetup>().getrole() == 4){
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
             runicTimer.text = "\n Press U to go up the steps";
-        }else if(nearegen && GetComponent<PhotonView>().GetComponent<AvatarSetup>().returnchra() == 1){
+        }else if(nearegen && GetComponent<PhotonView>().GetComponent<AvatarSetup>().getrole() == 1){
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
             runicTimer.text = "\n Press O to stock some ammo";
@@ -128,13 +128,13 @@ public class AvatarCom : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider other){
-        var theblt = other.gameObject;
-        if(theblt.name == "17mm(Clone)"){
+        var bullet = other.gameObject;
+        if(bullet.name == "17mm(Clone)"){
             if(other.attachedRigidbody.velocity.magnitude >= 4 && PV.IsMine){
                 Debug.Log("oooooof");
                 takeDamage(other.GetComponent<bulletinfo>().AD);
             }
-       }else if(theblt.name == "42mm(Clone)"){
+       }else if(bullet.name == "42mm(Clone)"){
            if(other.attachedRigidbody.velocity.magnitude >= 4 && PV.IsMine){
                 Debug.Log("Mega oof");
                 takeDamage(other.GetComponent<bulletinfo>().AD);
@@ -143,7 +143,7 @@ public class AvatarCom : MonoBehaviour {
     }
 
     public void TimeMebihct(){
-        thirtyseconds = Time.time + 5;
+        runicTimerEnd = Time.time + 5;
         timing = true;
         Debug.Log(timing);
     }
@@ -155,11 +155,11 @@ public class AvatarCom : MonoBehaviour {
         near = close;
     }
 
-    public void closetoregen(bool closee){
-        if(!closee){
+    public void closetoregen(bool close){
+        if(!close){
             runicTimer.text = " ";
         }
-        nearegen = closee;
+        nearegen = close;
     }
 
     public void takeDamage(int damage){
@@ -205,17 +205,17 @@ public class AvatarCom : MonoBehaviour {
     void Shoot(){
         if(!ded){
             if(doubledamage){
-                GameObject theblt = Instantiate(prefab);
-                theblt.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward)+ new Vector3(0, 0.35f, 0);
-                theblt.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
-                theblt.GetComponent<bulletinfo>().AD = 20;
-                Destroy(theblt, 3);
+                GameObject bullet = Instantiate(prefab17mm);
+                bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward)+ new Vector3(0, 0.35f, 0);
+                bullet.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
+                bullet.GetComponent<bulletinfo>().AD = 20;
+                Destroy(bullet, 3);
             }else{
-                GameObject theblt = Instantiate(prefab);
-                theblt.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward)+ new Vector3(0, 0.35f, 0);
-                theblt.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) *bulletspeed;
-                theblt.GetComponent<bulletinfo>().AD = 10;
-                Destroy(theblt, 3);
+                GameObject bullet = Instantiate(prefab17mm);
+                bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward)+ new Vector3(0, 0.35f, 0);
+                bullet.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) *bulletspeed;
+                bullet.GetComponent<bulletinfo>().AD = 10;
+                Destroy(bullet, 3);
             }
         }
     }
@@ -224,17 +224,17 @@ public class AvatarCom : MonoBehaviour {
     void ShootLarge(){
         if(!ded){
             if(doubledamage){
-                GameObject bltty = Instantiate(prefab1);
-                bltty.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);
-                bltty.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
-                bltty.GetComponent<bulletinfo>().AD = 200;
-                Destroy(bltty, 2);
+                GameObject bullet = Instantiate(prefab42mm);
+                bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);
+                bullet.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
+                bullet.GetComponent<bulletinfo>().AD = 200;
+                Destroy(bullet, 2);
             }else{
-                GameObject bltty = Instantiate(prefab1);
-                bltty.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);
-                bltty.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
-                bltty.GetComponent<bulletinfo>().AD = 100;
-                Destroy(bltty, 2);
+                GameObject bullet = Instantiate(prefab42mm);
+                bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);
+                bullet.GetComponent<Rigidbody>().velocity = bulletorg.TransformDirection(Vector3.forward) * bulletspeed;
+                bullet.GetComponent<bulletinfo>().AD = 100;
+                Destroy(bullet, 2);
             }
         }
     }

@@ -12,9 +12,9 @@ public class AvatarSetup : MonoBehaviour
     public int AD;
     public Camera cam;
     public AudioListener AL;
-    private Playermovement MS;
-    private betterrailscript MS2;
-    private Dronemove MS3;
+    private Playermovement groundMove;
+    private betterrailscript railMove;
+    private Dronemove droneMove;
     private camerafollow CS;
     public Slider heal;
     public Rigidbody rb;
@@ -22,9 +22,9 @@ public class AvatarSetup : MonoBehaviour
     public int Ammo;
     void Start(){
         PV = GetComponent<PhotonView>();
-        MS = GetComponent<Playermovement>();
-        MS2 = GetComponent<betterrailscript>();
-        MS3 = GetComponent<Dronemove>();
+        groundMove = GetComponent<Playermovement>();
+        railMove = GetComponent<betterrailscript>();
+        droneMove = GetComponent<Dronemove>();
         CS = GetComponent<camerafollow>();
         rb = GetComponent<Rigidbody>();
         HP = 100;
@@ -41,45 +41,45 @@ public class AvatarSetup : MonoBehaviour
     }
 
     public void stopmove(){
-        MS.youdeadson(true);
-        MS2.enabled = false;
-        MS3.enabled = false;
+        groundMove.youdeadson(true);
+        railMove.enabled = false;
+        droneMove.enabled = false;
         CS.youdedson();
     }
 
-    public int returnchra(){
+    public int getrole(){
         return Charval;
     }
 
     [PunRPC]
-    private void RPC_AddChar(int whichr){
-        Charval = whichr;
-        if(whichr == 0){
+    private void RPC_AddChar(int role){
+        Charval = role;
+        if(role == 0){
             Debug.Log("Rpc_addchar function calls for me to spawn at the rail you tard");
-            mychar = Instantiate(Playerinfo.PI.allroles[whichr], gamesetup.GS.rails[0].position, gamesetup.GS.rails[0].rotation);
-            MS.enabled = false;
-            MS2.enabled = true;
+            mychar = Instantiate(Playerinfo.PI.allroles[role], gamesetup.GS.rails[0].position, gamesetup.GS.rails[0].rotation);
+            groundMove.enabled = false;
+            railMove.enabled = true;
             HP = 600;
             maxHP = 600;
             Destroy(EngineeringSphere);
-        }else if(whichr == 2){
+        }else if(role == 2){
             Debug.Log("It's a drone niba");
-            mychar = Instantiate(Playerinfo.PI.allroles[whichr], transform.position, transform.rotation, transform);
-            MS.enabled = false;
-            MS3.enabled = true;
+            mychar = Instantiate(Playerinfo.PI.allroles[role], transform.position, transform.rotation, transform);
+            groundMove.enabled = false;
+            droneMove.enabled = true;
             Ammo = 500;
             Destroy(EngineeringSphere);
-        }else if(whichr == 3){
+        }else if(role == 3){
             Debug.Log("Hero boi");
-            mychar = Instantiate(Playerinfo.PI.allroles[whichr], transform.position, transform.rotation, transform);
+            mychar = Instantiate(Playerinfo.PI.allroles[role], transform.position, transform.rotation, transform);
             HP = 300;
             maxHP = 300;
             EngineeringSphere.SetActive(false);
             Destroy(EngineeringSphere);
-        }else if(whichr == 4){
-            mychar = Instantiate(Playerinfo.PI.allroles[whichr], transform.position, transform.rotation, transform);
-        }else if(whichr == 1){
-            mychar = Instantiate(Playerinfo.PI.allroles[whichr], transform.position, transform.rotation, transform);
+        }else if(role == 4){
+            mychar = Instantiate(Playerinfo.PI.allroles[role], transform.position, transform.rotation, transform);
+        }else if(role == 1){
+            mychar = Instantiate(Playerinfo.PI.allroles[role], transform.position, transform.rotation, transform);
             HP = 200;
             maxHP = 200;
             Destroy(EngineeringSphere);

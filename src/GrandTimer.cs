@@ -9,7 +9,7 @@ public class Grandtimer : MonoBehaviour
     private PhotonView PV;
 
 
-    private double theThreeMinuteTimer;
+    private double phaseEndTime;
     private int timesCalled;
     private int MasterTimeStamp;
 
@@ -22,28 +22,28 @@ public class Grandtimer : MonoBehaviour
 
         if (PhotonNetwork.IsMasterClient)
         {
-            theThreeMinuteTimer = PhotonNetwork.Time + 5f;
+            phaseEndTime = PhotonNetwork.Time + 5f;
         }
         
         timesCalled = 0;
     }
     void Update()
     {
-        if(theThreeMinuteTimer - PhotonNetwork.Time > 0 && PhotonNetwork.IsMasterClient)
+        if(phaseEndTime - PhotonNetwork.Time > 0 && PhotonNetwork.IsMasterClient)
         {
-            PV.RPC("updateClock", RpcTarget.All, theThreeMinuteTimer - PhotonNetwork.Time);
+            PV.RPC("updateClock", RpcTarget.All, phaseEndTime - PhotonNetwork.Time);
         }
-        else if (theThreeMinuteTimer - PhotonNetwork.Time < 0 && PhotonNetwork.IsMasterClient)
+        else if (phaseEndTime - PhotonNetwork.Time < 0 && PhotonNetwork.IsMasterClient)
         {
             RefreshTimes();
-            PV.RPC("updateClock", RpcTarget.All, theThreeMinuteTimer - PhotonNetwork.Time);
+            PV.RPC("updateClock", RpcTarget.All, phaseEndTime - PhotonNetwork.Time);
         }
     }
 
     [PunRPC]
-    void updateClock(double Tise)
+    void updateClock(double timeLeft)
     {
-        if(Tise < 5f)
+        if(timeLeft < 5f)
         {
             cc.color = Color.red;
         }
@@ -51,7 +51,7 @@ public class Grandtimer : MonoBehaviour
         {
             cc.color = Color.white;
         }
-        cc.text = Tise.ToString("f0");
+        cc.text = timeLeft.ToString("f0");
     }
 
     void RefreshTimes()
@@ -59,11 +59,11 @@ public class Grandtimer : MonoBehaviour
         if (timesCalled == 0)
         {
             timesCalled = timesCalled+1;
-            theThreeMinuteTimer = PhotonNetwork.Time + 180;
+            phaseEndTime = PhotonNetwork.Time + 180;
         }
         else if (timesCalled == 1)
         {
-            theThreeMinuteTimer = PhotonNetwork.Time + 420;
+            phaseEndTime = PhotonNetwork.Time + 420;
             timesCalled = timesCalled+1;
         }
 

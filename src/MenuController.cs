@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class MenuController : MonoBehaviour
 {
-    public void OnSelectRole(int rol)
+    public void OnSelectRole(int role)
     {
         if(Playerinfo.PI != null)
         {
-            Playerinfo.PI.role = rol;
-            PlayerPrefs.SetInt("MyChar", rol);
+            Playerinfo.PI.role = role;
+            PlayerPrefs.SetInt("MyChar", role);
         }
 
     }

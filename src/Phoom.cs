@@ -24,8 +24,8 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
     bool readytoStart;
 
     public float startingTime;
-    float minPlayers;
-    float maxPlayers;
+    float notFullCountdown;
+    float fullRoomCountdown;
     float timetoStart;
 
     private void Awake()
@@ -66,8 +66,8 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
         PV = GetComponent<PhotonView>();
          readytoCount = false;
          readytoStart = false;
-         minPlayers = startingTime;
-         maxPlayers = 6;
+         notFullCountdown = startingTime;
+         fullRoomCountdown = 6;
          timetoStart = startingTime;
     }
 
@@ -85,14 +85,14 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
             {
                 if(readytoStart == true)
                 {
-                    maxPlayers -= Time.deltaTime;
-                    minPlayers = maxPlayers;
-                    timetoStart = minPlayers;
+                    fullRoomCountdown -= Time.deltaTime;
+                    notFullCountdown = fullRoomCountdown;
+                    timetoStart = notFullCountdown;
                 }
                 else if(readytoCount == true)
                 {
-                    minPlayers -= Time.deltaTime;
-                    timetoStart = minPlayers;
+                    notFullCountdown -= Time.deltaTime;
+                    timetoStart = notFullCountdown;
                 }
                 Debug.Log("Time to start" + timetoStart);
                 if(timetoStart <= 0)
@@ -187,9 +187,9 @@ public class Phoom : MonoBehaviourPunCallbacks, IInRoomCallbacks
 
     private void restartTimer()
     {
-        minPlayers = startingTime;
+        notFullCountdown = startingTime;
         timetoStart = startingTime;
-        maxPlayers = 6;
+        fullRoomCountdown = 6;
         readytoCount = false;
         readytoStart = false;
     }

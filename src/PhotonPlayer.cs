@@ -75,8 +75,8 @@ public class PhotonPlayer : MonoBehaviour
 
     [PunRPC]
 
-    void RPC_Sendteam(int steam)
+    void RPC_Sendteam(int team)
     {
-        myTeam = steam;
+        myTeam = team;
     }
 }

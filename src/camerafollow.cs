@@ -47,10 +47,10 @@ public class camerafollow : MonoBehaviour
 
     public void youdedson(){
         ded = true;
-        StartCoroutine(deathercimt());
+        StartCoroutine(DeathTimer());
     }
 
-    IEnumerator deathercimt(){
+    IEnumerator DeathTimer(){
         yield return new WaitForSeconds(5);
         ded = false;
         GetComponent<AvatarCom>().currentHealth = 200;

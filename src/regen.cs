@@ -46,7 +46,7 @@ public class regen : MonoBehaviour
             return;
         }
         other.GetComponent<AvatarCom>().closetoregen(true);
-        if (other.GetComponent<AvatarSetup>().returnchra() == 1)
+        if (other.GetComponent<AvatarSetup>().getrole() == 1)
         {
             if (Input.GetKeyDown(KeyCode.O) == true && !filled)
             {

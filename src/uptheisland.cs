@@ -27,7 +27,7 @@ public class uptheisland : MonoBehaviour
         }
         other.GetComponent<AvatarCom>().closenough(true);
         // Other classes get only the closeness flag.
-        if (other.GetComponent<AvatarSetup>().returnchra() == 4) 
+        if (other.GetComponent<AvatarSetup>().getrole() == 4) 
         {
             {
                 if (Input.GetKeyDown(KeyCode.U) == true)
