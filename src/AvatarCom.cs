@@ -105,15 +105,14 @@ public class AvatarCom : MonoBehaviour {
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
             var seconds = timeLeft % 60;
-            string secondsText = seconds.ToString("f1");
-            runicTimer.text = "\n" + secondsText;
+            runicTimer.text = "\n" + seconds.ToString("f1");
 
         }
-        else if(near && GetComponent<PhotonView>().GetComponent<AvatarSetup>().getrole() == 4){
+        else if(near && avatarsetup.getrole() == 4){
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
             runicTimer.text = "\n Press U to go up the steps";
-        }else if(nearegen && GetComponent<PhotonView>().GetComponent<AvatarSetup>().getrole() == 1){
+        }else if(nearegen && avatarsetup.getrole() == 1){
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
             runicTimer.text = "\n Press O to stock some ammo";
@@ -128,13 +127,12 @@ public class AvatarCom : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider other){
-        var bullet = other.gameObject;
-        if(bullet.name == "17mm(Clone)"){
+        if(other.gameObject.name == "17mm(Clone)"){
             if(other.attachedRigidbody.velocity.magnitude >= 4 && PV.IsMine){
                 Debug.Log("oooooof");
                 takeDamage(other.GetComponent<bulletinfo>().AD);
             }
-       }else if(bullet.name == "42mm(Clone)"){
+       }else if(other.gameObject.name == "42mm(Clone)"){
            if(other.attachedRigidbody.velocity.magnitude >= 4 && PV.IsMine){
                 Debug.Log("Mega oof");
                 takeDamage(other.GetComponent<bulletinfo>().AD);

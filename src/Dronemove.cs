@@ -87,9 +87,7 @@ public class Dronemove : MonoBehaviour
             }
             else if(PV.IsMine)
             {
-                var speed = 30;
-                var y = transform.eulerAngles.y;
-                transform.rotation = Quaternion.Euler(speed, y, 0);
+                transform.rotation = Quaternion.Euler(30, transform.eulerAngles.y, 0);
             }
             
         }

@@ -15,7 +15,6 @@ public class IgnoreUiRaycastWhenInactive : MonoBehaviour, ICanvasRaycastFilter
     public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
     {
         // This is also false when any parent is inactive.
-        bool validHit = gameObject.activeInHierarchy;
-        return validHit;
+        return gameObject.activeInHierarchy;
     }
 }

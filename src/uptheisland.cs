@@ -34,7 +34,6 @@ public class uptheisland : MonoBehaviour
                 {
                     Debug.Log("You can you up nibba");
                     //Player moving to the top of the island.
-                    float topss = Mathf.Abs(Vector3.Distance(other.transform.position, tops.position));
                     // The position is set directly, so the avatar moves there in one step.
                     other.transform.position = tops.position;
                 }
